@@ -45,14 +45,12 @@ namespace Print.Printers
         protected override double GetImageTopFix(Material material)
         {
             // Returns 0 for every material, replacing any per-material offset from the base class.
-            double fix = 0;
-            return fix;
+            return 0;
         }
         //适用于新的P800
         protected override double GetImageLeftFix(Material material)
         {
-            double fix = 0;
-            return fix;
+            return 0;
         }
 
 
@@ -68,7 +66,7 @@ namespace Print.Printers
             // For every task, the row counter restarts at 0 and the queue of half-cut positions
             // starts empty.
             printTask.PrintRowIndex = 0;
-            CurrentPrintTask.HalfCutPositions = new Queue<Int32>();
+            CurrentPrintTask.HalfCutPositions = new Queue<int>();
 
             return true;
         }
@@ -78,12 +76,10 @@ namespace Print.Printers
 
             LogUtil.Debug("PrintTaskEnd");
 
-            List<byte> controlBytes = new List<byte>();
             // Sent once after the last item. The last item carries no half-cut line, because
             // isHalfCut in GetPrintData is false for it.
-            controlBytes.AddRange(CustomCommandBytes.GoToFullCutPosition);
             //控制P900走到切刀主切位置
-            UsbDevice.Write(controlBytes.ToArray(), 10000);
+            UsbDevice.Write(CustomCommandBytes.GoToFullCutPosition, 10000);
 
         }
 
@@ -100,81 +96,68 @@ namespace Print.Printers
             // row, and three cut-line records between labels.
             PrintItem newPrintItem = GetActualPrintItem(printItem);
             Bitmap newImage = newPrintItem.Image;
-            double roundPageCountPerLabel = 8;
+            double pixelCountPerByte = 8;
             // Bytes per row at 8 pixels each, rounded up: a width of 570 gives 72. This is sent as
             // a single byte, so it holds at most 255 bytes (2040 pixels).
-            int pageCount = (int)Math.Ceiling(printItem.Image.Width / roundPageCountPerLabel);
-            int height = newImage.Height;
+            int byteCountPerRow = (int)Math.Ceiling(printItem.Image.Width / pixelCountPerByte);
 
             List<byte> bytes = new List<byte>();
-            byte startIndex = 0x01;
-            byte endIndex = 0x01;
 
-            int totalPageIndexMax = TotalPageCount;
-            int pageIndexMax = CurrentPageIndex;
-            int actualMaxPageIndex = totalPageIndexMax;
-            int actualCurrentIndex = pageIndexMax;
+            int pageCount = TotalPageCount;
+            int pageIndex = CurrentPageIndex;
             // Page numbers are single bytes, so past 255 pages they count within blocks of 255.
             // With 600 pages, pages before 510 report a total of 255 and later ones report 600 %
             // 255 = 90. Page index 520 is sent as 520 % 255 + 1 = 11.
-            if (totalPageIndexMax > 0xFF)
+            if (TotalPageCount > 0xFF)
             {
-                if (pageIndexMax < totalPageIndexMax - (totalPageIndexMax % 0xFF))
+                if (CurrentPageIndex < TotalPageCount - (TotalPageCount % 0xFF))
                 {
-                    actualMaxPageIndex = 0xFF;
+                    pageCount = 0xFF;
                 }
                 else
                 {
-                    actualMaxPageIndex = totalPageIndexMax % 0xFF;
+                    pageCount = TotalPageCount % 0xFF;
                 }
-                actualCurrentIndex = pageIndexMax % 0xFF;
+                pageIndex = CurrentPageIndex % 0xFF;
             }
 
-            pageIndexMax = pageIndexMax + 1;
-
-            startIndex = (byte)actualMaxPageIndex;
-            // The current page is sent 1-based.
-            endIndex = (byte)(actualCurrentIndex + 1);
-
             byte stringIndex = 0x00;
-            int lineCount = height;
+            int lineCount = newImage.Height;
             // The line count is the image height split into a low and a high byte: 300 rows gives
-            // sc = 44 and lc = 1. It counts image rows only, not the cut lines added below.
-            int lc = lineCount / 256;
-            int sc = lineCount % 256;
-            int loc;
-            int sq;
+            // lineCountLow = 44 and lineCountHigh = 1. It counts image rows only, not the cut lines
+            // added below.
+            int lineCountHigh = lineCount / 256;
+            int lineCountLow = lineCount % 256;
 
             // The start row is always 0, sent in the same low/high order.
-            loc = 0;
-            lineCount = 0;
+            int startRow = 0;
 
-            sq = lineCount % 256;
-            loc = lineCount / 256;
+            int startRowLow = startRow % 256;
+            int startRowHigh = startRow / 256;
 
             bytes.AddRange(CustomCommandBytes.SetLabelParameters);
 
-            bytes.Add((byte)sc);
-            bytes.Add((byte)lc);
+            bytes.Add((byte)lineCountLow);
+            bytes.Add((byte)lineCountHigh);
 
             //起始行
-            bytes.Add((byte)sq);
-            bytes.Add((byte)loc);
+            bytes.Add((byte)startRowLow);
+            bytes.Add((byte)startRowHigh);
 
             //0x17(1列)  0x2D(3列)
-            bytes.Add((byte)pageCount);
+            bytes.Add((byte)byteCountPerRow);
             bytes.Add(stringIndex);
 
             //打印页
-            //打印页
-            bytes.Add(startIndex);//0x14 (20)
-            bytes.Add(endIndex);//0x28 (40)
+            bytes.Add((byte)pageCount);//0x14 (20)
+            // The current page is sent 1-based.
+            bytes.Add((byte)(pageIndex + 1));//0x28 (40)
 
             List<byte> printData = new List<byte>();
 
             // Pixel k of each group of 8 sets bit 7 - k, so the leftmost pixel is the most
             // significant bit.
-            int[] bitArray = new int[8] { 0x80, 0x40, 0x20, 0x10, 0x08, 0x04, 0x02, 0x01 };
+            int[] bitMasks = new int[8] { 0x80, 0x40, 0x20, 0x10, 0x08, 0x04, 0x02, 0x01 };
             // 24 bpp means 3 bytes per pixel. Rows are stepped by Stride, which can include
             // padding after Width * 3 bytes.
             System.Drawing.Imaging.BitmapData data = newImage.LockBits(new Rectangle(0, 0, newImage.Width, newImage.Height), System.Drawing.Imaging.ImageLockMode.ReadWrite, System.Drawing.Imaging.PixelFormat.Format24bppRgb);
@@ -183,25 +166,25 @@ namespace Print.Printers
 
             for (int i = 0; i < newImage.Height; i++)
             {
-                // Each image row is its own record: PrintLine command, byte count, then pageCount
-                // data bytes.
+                // Each image row is its own record: PrintLine command, byte count, then
+                // byteCountPerRow data bytes.
                 printData.AddRange(CustomCommandBytes.PrintLine);
 
-                printData.Add((byte)pageCount);
+                printData.Add((byte)byteCountPerRow);
 
-                int oldCur = 0;
-                int curw = 0;
-                for (int j = 0; j < pageCount; j++)
+                int rowOffset = 0;
+                int pixelIndex = 0;
+                for (int j = 0; j < byteCountPerRow; j++)
                 {
                     int byteValue = 0;
                     // The loop stops at the image width, so the low bits of a row's last byte stay
                     // clear. A width of 570 leaves 2 pixels in it (0x80 and 0x40).
-                    for (int k = 0; k < 8 && curw < newImage.Width; k++)
+                    for (int k = 0; k < 8 && pixelIndex < newImage.Width; k++)
                     {
-                        curw = curw + 1;
-                        int red = scan[oldCur];
-                        byte green = (scan + oldCur)[1];
-                        byte blue = (scan + oldCur)[2];
+                        pixelIndex = pixelIndex + 1;
+                        byte blue = scan[rowOffset];
+                        byte green = scan[rowOffset + 1];
+                        byte red = scan[rowOffset + 2];
                         // A pixel stays blank only when all three bytes are at least 150; anything
                         // darker prints. Every byte is held to the same limit, so their order in
                         // memory does not matter.
@@ -211,10 +194,9 @@ namespace Print.Printers
                         }
                         else
                         {
-                            var bv = bitArray[k];
-                            byteValue += bv;
+                            byteValue += bitMasks[k];
                         }
-                        oldCur += 3;
+                        rowOffset += 3;
                     }
                     printData.Add((byte)byteValue);
                 }
@@ -227,7 +209,7 @@ namespace Print.Printers
             // OnPrintTaskEnd.
             bool isHalfCut = !printItem.IsAtTheEnd;
 
-            int pixelCountPerMM = 8;
+            int halfCutOffset = 8;
 
             int width = newPrintItem.Image.Width;
             if (isHalfCut)
@@ -237,11 +219,11 @@ namespace Print.Printers
                     // The first 8 bits stay clear, so the cut line starts one byte to the right of
                     // the image and is 8 bits longer: a width of 570 gives 578 bits. Any other
                     // HalfCutMode adds no cut line.
-                    BitArray halfCutBits = new BitArray(pixelCountPerMM + newPrintItem.Image.Width);
+                    BitArray halfCutBits = new BitArray(halfCutOffset + width);
 
                     if (printItem.HalfCutMode == HalfCutMode.HalfCut)
                     {
-                        for (int index = pixelCountPerMM; index < pixelCountPerMM + width; index++)
+                        for (int index = halfCutOffset; index < halfCutOffset + width; index++)
                         {
                             halfCutBits[index] = true;
                         }
@@ -252,7 +234,7 @@ namespace Print.Printers
                         // Dashed line: 4 bits set, then 4 clear, repeating from the first cut bit.
                         bool mark = true;
                         int step = 0;
-                        for (int index = pixelCountPerMM; index < pixelCountPerMM + width; index++)
+                        for (int index = halfCutOffset; index < halfCutOffset + width; index++)
                         {
                             //镂空刀虚线
                             if (mark)
@@ -278,17 +260,16 @@ namespace Print.Printers
                         for (int byteIndex = 0; byteIndex < halfCutByteCount; byteIndex++)
                         {
                             int byteValue = 0;
-                            for (int bitindex = 0; bitindex < 8; bitindex++)
+                            for (int bitIndex = 0; bitIndex < 8; bitIndex++)
                             {
-                                int bitPositionIndex = byteIndex * 8 + bitindex;
+                                int bitPositionIndex = byteIndex * 8 + bitIndex;
                                 if (bitPositionIndex >= halfCutBits.Length)
                                 {
                                     break;
                                 }
                                 if (halfCutBits[bitPositionIndex])
                                 {
-                                    var bitValue = bitArray[bitindex];
-                                    byteValue += bitValue;
+                                    byteValue += bitMasks[bitIndex];
                                 }
                             }
 
@@ -308,15 +289,15 @@ namespace Print.Printers
 
             // The payload length is sent in four bytes, lowest first, and covers printData only,
             // not the header. For example, 70000 = 0x00011170 is sent as 0x70, 0x11, 0x01, 0x00.
-            int num5 = printData.Count / 0x1000000;
-            int num6 = (printData.Count - (num5 * 0x1000000)) / 0x10000;
-            int num7 = ((printData.Count - (num5 * 0x1000000)) - (num6 * 0x10000)) / 0x100;
-            int num8 = printData.Count % 0x100;
+            int lengthByte3 = printData.Count / 0x1000000;
+            int lengthByte2 = (printData.Count - (lengthByte3 * 0x1000000)) / 0x10000;
+            int lengthByte1 = ((printData.Count - (lengthByte3 * 0x1000000)) - (lengthByte2 * 0x10000)) / 0x100;
+            int lengthByte0 = printData.Count % 0x100;
             //长度
-            bytes.Add((byte)num8);
-            bytes.Add((byte)num7);
-            bytes.Add((byte)num6);
-            bytes.Add((byte)num5);
+            bytes.Add((byte)lengthByte0);
+            bytes.Add((byte)lengthByte1);
+            bytes.Add((byte)lengthByte2);
+            bytes.Add((byte)lengthByte3);
             bytes.AddRange(printData);
             return bytes.ToArray();
         }
