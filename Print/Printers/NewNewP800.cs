@@ -62,7 +62,7 @@ namespace Print.Printers
             SetPrintDensity(printTask.PrintItem.Density);
             SetHalfCutMode(printTask.PrintItem.HalfCutMode);
             SetHalfCutDepth(printTask.PrintItem.HalfCutDepth);
-            SetMatarial(printTask.PrintItem.Material);
+            SetMaterial(printTask.PrintItem.Material);
             // For every task, the row counter restarts at 0 and the queue of half-cut positions
             // starts empty.
             printTask.PrintRowIndex = 0;

@@ -118,7 +118,7 @@ namespace Print.Printers
             SetPrintDensity(printTask.PrintItem.Density);
             SetHalfCutMode(printTask.PrintItem.HalfCutMode);
             SetHalfCutDepth(printTask.PrintItem.HalfCutDepth);
-            SetMatarial(printTask.PrintItem.Material);
+            SetMaterial(printTask.PrintItem.Material);
             printTask.PrintRowIndex = 0;
             printTask.HalfCutPositions = new Queue<int>();
             return true;
@@ -139,7 +139,7 @@ namespace Print.Printers
             WriteCommand(CustomCommandBytes.SetHalfCutDepth, (byte)halfCutDepth);
         }
 
-        protected void SetMatarial(Material material)
+        protected void SetMaterial(Material material)
         {
             byte? code = GetMaterial(material);
             if (code != null)

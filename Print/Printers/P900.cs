@@ -17,7 +17,7 @@ namespace Print.Printers
             // are shared by every model derived from P900.
             base.InitializeDefaultProperty();
             DefaultName = "P900";
-            DefaultMarginLeft =0 ;
+            DefaultMarginLeft = 0;
             DefaultMarginTop = 0;
             DefaultMarginRight = 0;
             IconPath = "pack://application:,,,/Print;component/Images/P900.png";
